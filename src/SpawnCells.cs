@@ -45,8 +45,7 @@ public class SpawnCells : MonoBehaviour
         // is not fixed.
         cells = GameObject.FindGameObjectsWithTag("Cell");
 
-        // Index 0 and the last cell found are never checked.
-        for (int i = 1; i < cellQuantity - 1; i++)
+        for (int i = 0; i < cellQuantity - 1; i++)
         { 
                 if (cells[i].GetComponent<Animator>().GetBool("isSick")) 
                 {

@@ -205,6 +205,22 @@ public class GameTests
     }
 
     [Fact]
+    public void AHealthyFirstCellKeepsTheLevelGoing()
+    {
+        Play("Level1P");
+        var cells = GameObject.FindGameObjectsWithTag("Cell");
+        foreach (var cell in cells[1..])
+            Engine.Collide(cell, Scenes.virus);
+        Engine.Frame(Step);
+        Engine.Frame(Step);
+        Assert.False(Scenes.loseText.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Engine.Collide(cells[0], Scenes.virus);
+        Engine.Frame(Step);
+        Assert.True(Scenes.loseText.activeSelf);
+    }
+
+    [Fact]
     public void ClockCountsPlayAndEscapeLeaves()
     {
         Play("Level1P");
