@@ -16,8 +16,8 @@ public class PlayerMove : MonoBehaviour
     void Accelerate()
     {
         float v = Input.GetAxis("Vertical");
-        // GetAxis is smoothed to -1..1; the force is applied each rendered frame, not each physics
-        // step.
+        // GetAxis is smoothed to -1..1; the force is applied each physics step, not each rendered
+        // frame.
         rigid.AddForce(transform.up * v * accelerate);
     }
 
@@ -28,7 +28,7 @@ public class PlayerMove : MonoBehaviour
         transform.Rotate(Vector3.back, rotationSpeed * h * Time.deltaTime);
     }
 
-    void Update()
+    void FixedUpdate()
     {
         Accelerate();
         Rotate();

@@ -45,6 +45,7 @@ public class SpawnCells : MonoBehaviour
         // is not fixed.
         cells = GameObject.FindGameObjectsWithTag("Cell");
 
+        sickCheck = 0;
         for (int i = 0; i < cellQuantity - 1; i++)
         { 
                 if (cells[i].GetComponent<Animator>().GetBool("isSick")) 

@@ -34,7 +34,7 @@ public class VirusMove : MonoBehaviour
             transform.Rotate(Vector3.back, -rotationSpeed * Time.deltaTime);
     }
 
-    void Update()
+    void FixedUpdate()
     {
         Accelerate();
         Backward();

@@ -198,7 +198,10 @@ public class GameTests
         Assert.Equal(0.2f, Time.timeScale);
 
         var loseText = Scenes.loseText;
+        int loads = 0;
+        SceneManager.sceneLoaded += scene => loads++;
         Click();
+        Assert.Equal(1, loads);
         Assert.Equal("Level1P", SceneManager.GetActiveScene().name);
         Assert.NotSame(loseText, Scenes.loseText);
         Assert.Equal(1, Time.timeScale);

@@ -297,7 +297,11 @@ public static class Engine
         foreach (var behaviour in behaviours)
         {
             if (Live(behaviour, scene))
+            {
+                // One physics step a frame.
+                Send(behaviour, "FixedUpdate");
                 Send(behaviour, "Update");
+            }
         }
         Input.click = false;
     }
