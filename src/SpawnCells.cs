@@ -34,7 +34,7 @@ public class SpawnCells : MonoBehaviour
             // at 96 dpi gives ±6.5.
             spawnX = Random.Range(-(Screen.width / Screen.dpi * 0.5f * 0.65f), Screen.width / Screen.dpi * 0.5f * 0.65f);
             spawnY = Random.Range(-(Screen.height / Screen.dpi * 0.5f), Screen.height / Screen.dpi * 0.5f);
-            Instantiate(cell, new Vector3(spawnX, spawnY, 0), Quaternion.Euler(0f, 0f, Random.Range(0, 360))); ;
+            Instantiate(cell, new Vector3(spawnX, spawnY, 0), Quaternion.Euler(0f, 0f, Random.Range(0, 360)));
         }
     }
 

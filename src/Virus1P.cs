@@ -89,7 +89,7 @@ public class Virus1P : MonoBehaviour
         if (distance < minDistance)
         {
             // A negative step makes MoveTowards move directly away from the target.
-            transform.position = Vector2.MoveTowards(transform.position, target.position, -1f * speed * Time.deltaTime);
+            transform.position = Vector2.MoveTowards(transform.position, target.position, -speed * Time.deltaTime);
         }
     }
 }
